@@ -71,7 +71,8 @@ namespace weldatix.qmaze
                 + "; admobinterID = " + admobinterID+ "; admobrewwardID = " + admobRewardID);
             // Loads the saved level before ShowGamePanel reads currentLevelCount to size the maze.
             currentLevelCount = CommonDefine.GetCurrentLevelCount();
-			currentLevelCount = 30;
+            // Levels are generated without end, so SaveFinishedLevelCount's clamp never bites.
+            totalLevelCount = int.MaxValue;
             SaveCurrentLevelCount();
         }
 
