@@ -57,6 +57,7 @@ namespace weldatix.qmaze.example
             audioManager.audioSource = audioManager.gameObject.AddComponent<AudioSource>();
             audioManager.musicSource = audioManager.gameObject.AddComponent<AudioSource>();
             audioManager.musicSource.clip = Asset<AudioClip>("music");
+            audioManager.musicSource.loop = true;
             audioManager.buttonClip = Asset<AudioClip>("click");
             audioManager.passClip = Asset<AudioClip>("level passed");
 

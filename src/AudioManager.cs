@@ -47,7 +47,6 @@ namespace weldatix.qmaze
             }
             else if (!musicSource.isPlaying)
             {
-                musicSource.loop = true;
                 musicSource.Play();
             }
         }

@@ -35,8 +35,6 @@ namespace UnityEngine
             float cos = Mathf.Clamp((from.x * to.x + from.y * to.y) / denominator, -1, 1);
             return (float)Math.Acos(cos) * Mathf.Rad2Deg;
         }
-
-        public override string ToString() { return string.Format("({0:F1}, {1:F1})", x, y); }
     }
 
     public struct Vector3
@@ -185,7 +183,5 @@ namespace UnityEngine
 
         public static Color white { get { return new Color(1, 1, 1); } }
         public static Color black { get { return new Color(0, 0, 0); } }
-
-        public override string ToString() { return string.Format("RGBA({0:F1}, {1:F1}, {2:F1}, {3:F1})", r, g, b, a); }
     }
 }

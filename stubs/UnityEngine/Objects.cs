@@ -45,18 +45,14 @@ namespace UnityEngine
             return (T)copies[original];
         }
 
+        /// <summary>
+        /// The game destroys whole GameObjects only.
+        /// </summary>
         public static void DestroyImmediate(Object obj)
         {
-            GameObject go = obj as GameObject;
-            if (go != null)
-            {
-                go.transform.SetParent(null);
-                go.Unregister();
-            }
-            else if (obj is Component)
-            {
-                ((Component)obj).gameObject.components.Remove((Component)obj);
-            }
+            GameObject go = (GameObject)obj;
+            go.transform.SetParent(null);
+            go.Unregister();
         }
     }
 
