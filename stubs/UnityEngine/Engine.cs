@@ -40,8 +40,7 @@ namespace UnityEngine
         {
             Time.deltaTime = deltaTime;
             now += deltaTime;
-            MonoBehaviour[] live = Live();
-            foreach (MonoBehaviour behaviour in live.Where(b => awoken.Add(b)))
+            foreach (MonoBehaviour behaviour in Live().Where(b => awoken.Add(b)))
             {
                 Call(behaviour, "Awake");
             }
