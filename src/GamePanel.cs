@@ -86,6 +86,10 @@ namespace weldatix.qmaze
         public void ShowGamePanel()
         {
             GameManager.gameManagerInstace.gameState = enGameStatus.Idel;
+            // A win still waiting its two seconds is dropped, and the music it would restart
+            // plays now.
+            StopWinAni();
+            GameManager.gameManagerInstace.audioManager.PlayBgMusic();
             foreach (ParticleSystem ps in listWinParticle)
             {
                 ps.Stop();
@@ -102,7 +106,7 @@ namespace weldatix.qmaze
 
             if (BgHolderTra.childCount > 0)
             {
-                for (int i = 0; i < BgHolderTra.childCount; i++)
+                for (int i = BgHolderTra.childCount; i > 0; i--)
                 {
                     DestroyImmediate(BgHolderTra.GetChild(0).gameObject);
                 }

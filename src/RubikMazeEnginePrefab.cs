@@ -237,7 +237,6 @@ namespace weldatix.qmaze{
 			// are always on different faces.
 			List<int> listRandom = new List<int>(new int[]{0,1,2,3,4,5});
 			startMazeIndex = listRandom[CommonDefine.RandomInt(0,listRandom.Count-1)];
-			startMazeIndex = 4;
 			listRandom.Remove(startMazeIndex);
 
 			finishiMazeIndex = listRandom[CommonDefine.RandomInt(0,listRandom.Count-1)];
@@ -657,7 +656,10 @@ namespace weldatix.qmaze{
 				QMazeEngine finishEngine =null;
 
 				// With else-if, a face gets either a start or a finish setup, never both. Only the
-				// chosen faces get one random point each.
+				// chosen faces get one random point each; the others drop the setup a previous
+				// level gave them.
+				listQMazeEngine[index].setStartRandomPosition (false);
+				listQMazeEngine[index].setFinishRandomPosition (false);
 				if(index == startMazeIndex){
 					startEngine = listQMazeEngine [index];
 

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using weldatix.qmaze.example;
@@ -20,6 +21,21 @@ namespace weldatix.qmaze.tests
             Assert.True(scene.gamePanel.guidPanelGo.activeSelf);
             Assert.Equal(enGameStatus.Idel, scene.gameManager.gameState);
             Assert.Equal(1, CommonDefine.GetGameCount());
+
+            // Each build draws its start face, and only the start and finish faces hold a point.
+            HashSet<int> startFaces = new HashSet<int>();
+            for (int build = 0; build < 30; build++)
+            {
+                scene.Command("home");
+                startFaces.Add(scene.cube.startMazeIndex);
+                for (int face = 0; face < 6; face++)
+                {
+                    QMazeEngine engine = scene.cube.listQMazeEngine[face];
+                    Assert.Equal(face == scene.cube.startMazeIndex ? 1 : 0, engine.getStartPositionList().Count);
+                    Assert.Equal(face == scene.cube.finishiMazeIndex ? 1 : 0, engine.getFinishPositionList().Count);
+                }
+            }
+            Assert.True(startFaces.Count > 1);
         }
 
         [Fact]
