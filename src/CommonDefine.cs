@@ -305,8 +305,7 @@ namespace weldatix.qmaze
         public static int RandomInt(int min, int max)
         {
             System.Random ran = new System.Random(Guid.NewGuid().GetHashCode());
-            int RandKey = ran.Next(min, max + 1);
-            return RandKey;
+            return ran.Next(min, max + 1);
         }
         /// <summary>
         /// rate is a probability from 0 to 1 at a resolution of one in a million. For example, 0.25
@@ -450,23 +449,19 @@ namespace weldatix.qmaze
         /// </summary>
         public static Sprite LoadSpriteIndex(int index)
         {
-            Sprite sprite = Resources.Load<Sprite>("TouZiSprites/" + index);
-            return sprite;
+            return Resources.Load<Sprite>("TouZiSprites/" + index);
         }
         public static GameObject LoadBackgroundGoIndex(int index)
         {
-            GameObject sprite = Resources.Load<GameObject>("Backgrounds/" + index);
-            return sprite;
+            return Resources.Load<GameObject>("Backgrounds/" + index);
         }
         public static Material LoadMazeMaterialIndex(int index)
         {
-            Material sprite = Resources.Load<Material>("MazeMaterials/" + index);
-            return sprite;
+            return Resources.Load<Material>("MazeMaterials/" + index);
         }
         public static Material LoadSkyboxIndex(int index)
         {
-            Material sprite = Resources.Load<Material>("Skyboxs/" + index);
-            return sprite;
+            return Resources.Load<Material>("Skyboxs/" + index);
         }
     }
 }
