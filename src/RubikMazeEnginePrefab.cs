@@ -309,8 +309,7 @@ namespace weldatix.qmaze{
 								// W on column 0 opens the cell toward the edge. Hiding the block
 								// with the same index clears the matching opening in the outer
 								// ring.
-								QVector2IntDir dirup = new QVector2IntDir (0, listExitIndex_UpLeft [j], QMazeOutputDirection.W);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (0, listExitIndex_UpLeft [j], QMazeOutputDirection.W));
 								listOutsideCube_UpLeft [listExitIndex_UpLeft [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -326,8 +325,7 @@ namespace weldatix.qmaze{
 							}
 
 							for(int j = 0;j<listExitIndex_UpRight.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3, listExitIndex_UpRight [j], QMazeOutputDirection.E);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3, listExitIndex_UpRight [j], QMazeOutputDirection.E));
 								listOutsideCube_UpRight [listExitIndex_UpRight [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -343,8 +341,7 @@ namespace weldatix.qmaze{
 								listExitIndex_UpForward.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_UpForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_UpForward [j], 0, QMazeOutputDirection.N);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_UpForward [j], 0, QMazeOutputDirection.N));
 								listOutsideCube_UpForward [listExitIndex_UpForward [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -358,8 +355,7 @@ namespace weldatix.qmaze{
 								listExitIndex_UpBack.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_UpBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_UpBack [j], width-3, QMazeOutputDirection.S);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_UpBack [j], width-3, QMazeOutputDirection.S));
 								listOutsideCube_UpBack [listExitIndex_UpBack [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -389,8 +385,7 @@ namespace weldatix.qmaze{
 								listExitIndex_DownLeft.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_DownLeft.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (0, listExitIndex_DownLeft [j], QMazeOutputDirection.W);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (0, listExitIndex_DownLeft [j], QMazeOutputDirection.W));
 								listOutsideCube_DownLeft [listExitIndex_DownLeft [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -404,8 +399,7 @@ namespace weldatix.qmaze{
 								listExitIndex_DownRight.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_DownRight.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3, listExitIndex_DownRight [j], QMazeOutputDirection.E);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3, listExitIndex_DownRight [j], QMazeOutputDirection.E));
 								listOutsideCube_DownRight [listExitIndex_DownRight [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -419,8 +413,7 @@ namespace weldatix.qmaze{
 								listExitIndex_DownForward.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_DownForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_DownForward [j], 0, QMazeOutputDirection.N);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_DownForward [j], 0, QMazeOutputDirection.N));
 								listOutsideCube_DownForward [listExitIndex_DownForward [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -434,8 +427,7 @@ namespace weldatix.qmaze{
 								listExitIndex_DownBack.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_DownBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_DownBack [j], width-3, QMazeOutputDirection.S);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_DownBack [j], width-3, QMazeOutputDirection.S));
 								listOutsideCube_DownBack [listExitIndex_DownBack [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -466,8 +458,7 @@ namespace weldatix.qmaze{
 								listExitIndex_LeftForward.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_LeftForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_LeftForward [j], 0, QMazeOutputDirection.N);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_LeftForward [j], 0, QMazeOutputDirection.N));
 								listOutsideCube_LeftForward [listExitIndex_LeftForward [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -481,8 +472,7 @@ namespace weldatix.qmaze{
 								listExitIndex_LeftBack.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_LeftBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_LeftBack [j], width-3, QMazeOutputDirection.S);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_LeftBack [j], width-3, QMazeOutputDirection.S));
 								listOutsideCube_LeftBack [listExitIndex_LeftBack [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -491,14 +481,12 @@ namespace weldatix.qmaze{
 							// openings face 1 and face 0 chose for their shared edges, so the
 							// passages meet.
 							for(int j = 0;j<listExitIndex_DownRight.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (0, listExitIndex_DownRight [j], QMazeOutputDirection.W);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (0, listExitIndex_DownRight [j], QMazeOutputDirection.W));
 							}
 							break;
 						case 3:
 							for(int j = 0;j<listExitIndex_UpLeft.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3, listExitIndex_UpLeft [j], QMazeOutputDirection.E);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3, listExitIndex_UpLeft [j], QMazeOutputDirection.E));
 							}
 							break;
 						}
@@ -526,8 +514,7 @@ namespace weldatix.qmaze{
 								listExitIndex_RightForward.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_RightForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_RightForward [j], 0, QMazeOutputDirection.N);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_RightForward [j], 0, QMazeOutputDirection.N));
 								listOutsideCube_RightForward [listExitIndex_RightForward [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -541,8 +528,7 @@ namespace weldatix.qmaze{
 								listExitIndex_RightBack.RemoveAt (random);
 							}
 							for(int j = 0;j<listExitIndex_RightBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_RightBack [j], width-3, QMazeOutputDirection.S);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_RightBack [j], width-3, QMazeOutputDirection.S));
 								listOutsideCube_RightBack [listExitIndex_RightBack [j]].gameObject.SetActive (false);
 							}
 							break;
@@ -550,14 +536,12 @@ namespace weldatix.qmaze{
 							// Face 3 mirrors face 2: it reuses the openings from face 0's right
 							// edge and face 1's left edge.
 							for(int j = 0;j<listExitIndex_UpRight.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (0, listExitIndex_UpRight [j], QMazeOutputDirection.W);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (0, listExitIndex_UpRight [j], QMazeOutputDirection.W));
 							}
 							break;
 						case 3:
 							for(int j = 0;j<listExitIndex_DownLeft.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3, listExitIndex_DownLeft [j], QMazeOutputDirection.E);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3, listExitIndex_DownLeft [j], QMazeOutputDirection.E));
 							}
 							break;
 						}
@@ -580,26 +564,22 @@ namespace weldatix.qmaze{
 								// width-3-j flips the index because this edge runs the opposite
 								// way on face 4 from the face that chose it. Example: width 8,
 								// cell 0 maps to 5.
-								QVector2IntDir dirup = new QVector2IntDir (0, width-3 - listExitIndex_LeftBack [j], QMazeOutputDirection.W);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (0, width-3 - listExitIndex_LeftBack [j], QMazeOutputDirection.W));
 							}
 							break;
 						case 1:
 							for(int j = 0;j<listExitIndex_RightBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3, listExitIndex_RightBack [j], QMazeOutputDirection.E);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3, listExitIndex_RightBack [j], QMazeOutputDirection.E));
 							}
 							break;
 						case 2:
 							for(int j = 0;j<listExitIndex_UpBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_UpBack [j], 0, QMazeOutputDirection.N);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_UpBack [j], 0, QMazeOutputDirection.N));
 							}
 							break;
 						case 3:
 							for(int j = 0;j<listExitIndex_DownBack.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3- listExitIndex_DownBack [j], width-3, QMazeOutputDirection.S);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3- listExitIndex_DownBack [j], width-3, QMazeOutputDirection.S));
 							}
 							break;
 						}
@@ -620,28 +600,24 @@ namespace weldatix.qmaze{
 						switch(i){
 						case 0:
 							for(int j = 0;j<listExitIndex_LeftForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (0, listExitIndex_LeftForward [j], QMazeOutputDirection.W);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (0, listExitIndex_LeftForward [j], QMazeOutputDirection.W));
 							}
 							break;
 						case 1:
 							for(int j = 0;j<listExitIndex_RightForward.Count;j++){
 								// Same flip as on face 4, for the edges whose direction is
 								// reversed relative to faces 3 and 1.
-								QVector2IntDir dirup = new QVector2IntDir (width-3, width-3 - listExitIndex_RightForward [j], QMazeOutputDirection.E);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3, width-3 - listExitIndex_RightForward [j], QMazeOutputDirection.E));
 							}
 							break;
 						case 2:
 							for(int j = 0;j<listExitIndex_DownForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (width-3 - listExitIndex_DownForward [j],0, QMazeOutputDirection.N);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (width-3 - listExitIndex_DownForward [j],0, QMazeOutputDirection.N));
 							}
 							break;
 						case 3:
 							for(int j = 0;j<listExitIndex_UpForward.Count;j++){
-								QVector2IntDir dirup = new QVector2IntDir (listExitIndex_UpForward [j],width-3, QMazeOutputDirection.S);
-								listExit.Add (dirup);
+								listExit.Add (new QVector2IntDir (listExitIndex_UpForward [j],width-3, QMazeOutputDirection.S));
 							}
 							break;
 						}
